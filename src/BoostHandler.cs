@@ -8,7 +8,8 @@ public class BoostHandler : MonoBehaviour
 {
     // Remaining boost time
     float mfRemainingBoostTime;
-    float mfBoostDecreasingFactor;
+    // One second of reserve is used per second of boost.
+    float mfBoostDecreasingFactor = 1.0f;
 
     float mfCarNormalSpeed;
     float mfCarNormalAcc;

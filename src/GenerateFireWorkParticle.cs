@@ -31,9 +31,9 @@ public class GenerateFireWorkParticle : MonoBehaviour {
 
     // randomizing particle system inflence area
 
-    float Width_X;
-    float Width_Y;
-    float Width_Z;
+    public float Width_X;
+    public float Width_Y;
+    public float Width_Z;
 
     // variables for randomizing rotation
 
@@ -80,7 +80,7 @@ public class GenerateFireWorkParticle : MonoBehaviour {
 
         // At most one spawn per frame. A long frame leaves extra time in TimeCounter that later
         // frames use up.
-        if (TimeCounter > Trigger && EffectCounter <= HowmanyTimes)
+        if (TimeCounter > Trigger && EffectCounter < HowmanyTimes)
         {
             // Floor of Random.value times the array length picks the prefab index.
             RandomValue = (int)Mathf.Floor(Random.value * FireworkPrefab.Length);
