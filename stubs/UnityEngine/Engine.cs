@@ -114,13 +114,9 @@ namespace UnityEngine
             return all;
         }
 
+        // The scripts destroy whole GameObjects only.
         static void Remove(Object target)
         {
-            if (target is Component c)
-            {
-                c.gameObject.components.Remove(c);
-                return;
-            }
             GameObject go = (GameObject)target;
             go.inScene = false;
             scene.Remove(go);
