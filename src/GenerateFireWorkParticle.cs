@@ -82,8 +82,9 @@ public class GenerateFireWorkParticle : MonoBehaviour {
         // frames use up.
         if (TimeCounter > Trigger && EffectCounter < HowmanyTimes)
         {
-            // Floor of Random.value times the array length picks the prefab index.
-            RandomValue = (int)Mathf.Floor(Random.value * FireworkPrefab.Length);
+            // The int overload of Random.Range excludes its maximum, so the prefab index stays inside
+            // the array.
+            RandomValue = Random.Range(0, FireworkPrefab.Length);
             CurrentX_Pos = transform.position.x + Random.value * Width_X - Width_X * 0.5f;
             CurrentY_Pos = transform.position.y + Random.value * Width_Y - Width_Y * 0.5f;
             CurrentZ_Pos = transform.position.z + Random.value * Width_Z - Width_Z * 0.5f;

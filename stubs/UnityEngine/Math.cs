@@ -70,7 +70,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) => MathF.Abs(f);
-        public static float Floor(float f) => MathF.Floor(f);
     }
 
     public static class Random
