@@ -82,12 +82,12 @@ public class ParticleManager : MonoBehaviour
         if (_CheckFuelGeneration)
         {
             // Spawns fuel collection fx.
-			GameObject CoinCollectionPrefabs = Instantiate(_FuelCollectionPrefab,
+			GameObject FuelCollectionPrefabs = Instantiate(_FuelCollectionPrefab,
                                                   new Vector3(pGeneratePosition.x - 1.0f, pGeneratePosition.y, pGeneratePosition.z),
                                                   _FuelCollectionPrefab.transform.rotation) as GameObject;
 			
-			CoinCollectionPrefabs.transform.parent = CarController._ScrCarController.transform;
-			_GeneratedFuels.Add(CoinCollectionPrefabs);
+			FuelCollectionPrefabs.transform.parent = CarController._ScrCarController.transform;
+			_GeneratedFuels.Add(FuelCollectionPrefabs);
 		}
         
         if (_GeneratedFuels.Count >= 7)
