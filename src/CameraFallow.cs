@@ -77,9 +77,7 @@ public class CameraFallow : MonoBehaviour
         {
             // Add intial values to position with car position.
              Vector3 WantedPosition = new Vector3(_TargetObject.position.x, _TargetObject.position.y,
-                                                  Mathf.Abs(_TargetObject.position.z)) +
-                                                  new Vector3(_CameraOffset.x, _CameraOffset.y,
-                                                              _CameraOffset.z);
+                                                  Mathf.Abs(_TargetObject.position.z)) + _CameraOffset;
             
             // Smoothly moves the camera towards the wanted position.
             WantedPosition = Vector3.SmoothDamp(mprevPosition, WantedPosition, ref mcurrentVelocity, mfmaxSpeed);

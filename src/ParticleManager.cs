@@ -118,9 +118,7 @@ public class ParticleManager : MonoBehaviour
 	// Plays daily bonus fx.
 	public void DailyBonus(Vector3 pGeneratePosition)
 	{
-		GameObject DailyBonusPrefab = Instantiate(_DailyBonus, new Vector3(pGeneratePosition.x, 
-		                              pGeneratePosition.y, 
-		                              pGeneratePosition.z),
+		GameObject DailyBonusPrefab = Instantiate(_DailyBonus, pGeneratePosition,
                                       _DailyBonus.transform.rotation) as GameObject;
         // Scales with screen height against 768 pixels. A 1536-pixel screen gives scale 2 and a
         // 384-pixel screen gives 0.5.
